@@ -64,7 +64,7 @@ public class AeTracker : MonoBehaviour
         }
 
         // Only one request is in flight at a time; the next is dequeued only after the current one
-        // succeeds.
+        // is answered.
         if (_currentTrackingCmd == null && _trackingCmdList.Count > 0)
         {
             _currentTrackingCmd = _trackingCmdList[0];
@@ -95,9 +95,9 @@ public class AeTracker : MonoBehaviour
         {
             Debugger.Debug(string.Format("#### Track send failed by {0}.", error.Message));
             _failedWaitTime = FailedWaitTimeInterval;
-            // A failed request goes to the back of the queue and sending pauses for 60 s;
-            // _currentTrackingCmd stays set until the next success.
+            // A failed request goes to the back of the queue and sending pauses for 60 s.
             _trackingCmdList.Add(_currentTrackingCmd);
+            _currentTrackingCmd = null;
         }
     }
 
@@ -105,8 +105,7 @@ public class AeTracker : MonoBehaviour
     {
         try
         {
-            // A request still in flight, or still marked as failed, is put back at the front so it
-            // is not lost. After a failure it can be written twice, because it was also re-queued.
+            // A request still in flight is put back at the front so it is not lost.
             if (_currentTrackingCmd != null)
             {
                 _trackingCmdList.Insert(0, _currentTrackingCmd);

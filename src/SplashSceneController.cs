@@ -47,9 +47,8 @@ public class SplashSceneController : MonoBehaviour
 
             if (match.Success)
             {
-                // The check looks for "&" anywhere in the referrer, not only after utm_source, so
-                // a match from the end-of-string branch can send an empty group 1.
-                if (installReferrer.Contains("&"))
+                // Group 1 is set only when the "&" branch matched.
+                if (match.Groups[1].Success)
                 {
                     AeTracker.Login(match.Groups[1].Value);
                     Debugger.Debug(match.Groups[1].Value);

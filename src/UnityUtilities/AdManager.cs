@@ -3,9 +3,6 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityUtilities.Diagnostics;
 using UnityUtilities.Models;
-using Tapjoy;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.Impl;
 
 namespace UnityUtilities
 {

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace UnityUtilities
+{
+    public class ExcelBook
+    {
+        public readonly Dictionary<string, ExcelSheet> Sheets = new Dictionary<string, ExcelSheet>();
+    }
+}

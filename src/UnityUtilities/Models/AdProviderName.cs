@@ -1,0 +1,7 @@
+namespace UnityUtilities.Models
+{
+    public enum AdProviderName
+    {
+        Admob
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: UnityEngine.RaycastHit, headless.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Collider collider;
+        public Vector3 point;
+        public float distance;
+
+        public Transform transform => collider == null ? null : collider.transform;
+    }
+}
