@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
 using UnityEngine;
 
 namespace Example
@@ -30,12 +33,21 @@ namespace Example
             return Follow();
         }
 
-        public static void Wait(float seconds)
+        /// <summary>
+        /// Runs frames of 1/30 s; in real time, as a device does, when asked (the answers of the
+        /// network then come in time), else as fast as they go.
+        /// </summary>
+        public static void Wait(float seconds, bool realTime = false)
         {
+            var clock = Stopwatch.StartNew();
             for (var elapsed = 0f; elapsed < seconds - FrameTime / 2; elapsed += FrameTime)
             {
                 Follow();
                 Host.Step(FrameTime);
+                if (realTime && clock.Elapsed.TotalSeconds < elapsed + FrameTime)
+                {
+                    Thread.Sleep(TimeSpan.FromSeconds(elapsed + FrameTime - clock.Elapsed.TotalSeconds));
+                }
             }
         }
 
@@ -44,7 +56,7 @@ namespace Example
         /// </summary>
         public static Transform Find(string name)
         {
-            foreach (var transform in Object.FindObjectsOfType<Transform>())
+            foreach (var transform in UnityEngine.Object.FindObjectsOfType<Transform>())
             {
                 var path = transform.name;
                 for (var parent = transform.parent; parent != null; parent = parent.parent)

@@ -52,7 +52,7 @@ namespace Example
                 switch (words[0])
                 {
                     case "wait":
-                        Player.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
+                        Player.Wait(float.Parse(words[1], CultureInfo.InvariantCulture), true);
                         break;
                     case "look":
                         float yaw, pitch;

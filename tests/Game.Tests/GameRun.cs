@@ -75,13 +75,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A new run that starts at birthplace, which loads GameScene; the first wave starts at once.
+        /// A new run that starts at birthplace, which loads GameScene, up to the first zombie's spawn.
         /// </summary>
         public static GameSceneController Game()
         {
             Start();
             Load("birthplace");
-            Player.Wait(2 * Player.FrameTime);
+            Player.Wait(3 * Player.FrameTime);
             return GameSceneController.Instnace;
         }
 
