@@ -11,7 +11,7 @@ namespace Game.Tests
         public void BillboardFacesTheCameraAndTheExitSignBlinks()
         {
             GameRun.Game();
-            Player.Look(30, 10);
+            Cardboard.SDK.HeadPose.Orientation = Quaternion.Euler(-10, 30, 20);
             Player.Wait(0.1f);
             var billboard = Player.Find("Billboard");
             var head = Player.Find("GameSceneCardboard/Head");
