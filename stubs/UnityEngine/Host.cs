@@ -49,18 +49,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Registers an asset for Resources.Load; a null asset removes the registration.</summary>
-        public static void RegisterAsset(string path, Object asset)
-        {
-            if (asset == null)
-            {
-                Engine.Assets.Remove(path);
-            }
-            else
-            {
-                Engine.Assets[path] = asset;
-            }
-        }
+        /// <summary>Registers an asset for Resources.Load.</summary>
+        public static void RegisterAsset(string path, Object asset) => Engine.Assets[path] = asset;
 
         public static void PressKey(KeyCode key) => Input.Queued.Add(key);
 
@@ -90,16 +80,6 @@ namespace UnityEngine
             Engine.FlushDestroyQueue();
             SceneManager.LoadPending();
             Input.Down.Clear();
-        }
-
-        /// <summary>Frames of frameTime until seconds have elapsed.</summary>
-        public static void Run(float seconds, float frameTime = 1f / 30)
-        {
-            var frames = (int)Math.Ceiling(seconds / frameTime - 1e-4);
-            for (var i = 0; i < frames; i++)
-            {
-                Step(frameTime);
-            }
         }
 
         public static void Pause(bool paused) => Engine.Broadcast("OnApplicationPause", paused);
