@@ -1,3 +1,4 @@
+using System.Linq;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.Birthplace;
 using Assets.Scripts.Controllers.Zombies;
@@ -305,19 +306,14 @@ namespace Example
             var controller = new RuntimeAnimatorController();
             foreach (var state in states)
             {
-                controller.AddState(state.Name, state.Length, state.Next, state.Behaviours ?? new StateMachineBehaviour[0]);
+                controller.AddState(state.Name, state.Length, state.Next, state.Behaviours);
             }
             return controller;
         }
 
         private static RuntimeAnimatorController States(params (string Name, float Length, string Next)[] states)
         {
-            var controller = new RuntimeAnimatorController();
-            foreach (var state in states)
-            {
-                controller.AddState(state.Name, state.Length, state.Next);
-            }
-            return controller;
+            return States(states.Select(s => (s.Name, s.Length, s.Next, new StateMachineBehaviour[0])).ToArray());
         }
 
         private static ParticleSystem Effect(string name, Transform parent)

@@ -11,7 +11,6 @@ namespace UnityEngine
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         private int _frame;
         private float _wait;
-        private Coroutine _waitFor;
         internal readonly MonoBehaviour Owner;
         internal readonly string Method;
         internal bool Done;
@@ -28,7 +27,7 @@ namespace UnityEngine
         /// <summary>Once a frame, after Update: resumes when what it yielded is over.</summary>
         internal void Update()
         {
-            if (Done || _frame == Time.frameCount || (_waitFor != null && !_waitFor.Done))
+            if (Done || _frame == Time.frameCount)
             {
                 return;
             }
@@ -43,7 +42,6 @@ namespace UnityEngine
         {
             _frame = Time.frameCount;
             _wait = 0;
-            _waitFor = null;
             while (!Done)
             {
                 var top = _stack.Peek();
@@ -75,9 +73,6 @@ namespace UnityEngine
                         break;
                     case WaitForSeconds wait:
                         _wait = wait.Seconds;
-                        return;
-                    case Coroutine other:
-                        _waitFor = other;
                         return;
                     default:
                         return;
