@@ -147,6 +147,12 @@ public class GameSceneController : BaseSceneController
                 break;
             case GameState.Playing:
                 _waveTimeline += Time.deltaTime;
+                // Once every entry of the level has spawned, nothing more spawns and the wave stays;
+                // the gun below still fires.
+                if (_zombieIndex >= _waveList.Count)
+                {
+                    break;
+                }
                 // Waves must be listed in ascending Id with ascending Timeline inside each wave.
                 // Reaching an entry of a later wave ends spawning until every live zombie dies.
                 if (_waveList[_zombieIndex].Id > SharedModel.Instance.CurrentWave)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -37,6 +38,31 @@ namespace Game.Tests
             Player.Wait(0.4f);
             Assert.Equal(GameState.Playing, SharedModel.Instance.GameState);
             Assert.Equal("Rockstar_3", Assert.Single(Arena.Alive()).name);
+        }
+
+        [Fact]
+        public void AfterTheLastEntrySpawnsNothingFailsAndTheGunStillKills()
+        {
+            var log = GameRun.Start();
+            GameRun.Load("birthplace");
+            Player.Wait(3 * Player.FrameTime);
+            var game = GameSceneController.Instnace;
+            var entries = GameRun.Private<List<WaveConfigModel>>(game, "_waveList").Count;
+            while (GameRun.Private<int>(game, "_zombieIndex") < entries)
+            {
+                // A falling rockstar can't be hit until it stands up.
+                Arena.Alive().Where(z => z.GetComponentsInChildren<CapsuleCollider>()[0].enabled).ToList().ForEach(Arena.Kill);
+                Player.Wait(1);
+            }
+            Player.Wait(5);
+            Assert.DoesNotContain("Error", log.ToString());
+
+            var kills = SharedModel.Instance.CurrentKill;
+            var last = Arena.Alive().Last();
+            Player.Look(last.name);
+            Player.Wait(6);
+            Assert.True(last.IsDied);
+            Assert.Equal(kills + 1, SharedModel.Instance.CurrentKill);
         }
     }
 }
