@@ -44,8 +44,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => _floats[name] = value;
 
-        public float GetFloat(string name) => _floats.TryGetValue(name, out var value) ? value : 0;
-
         private AnimatorStateInfo Info(int state) =>
             _controller == null || _controller.States.Count == 0 ? default : new AnimatorStateInfo(_controller.States[state].Name, _controller.States[state].Length);
 

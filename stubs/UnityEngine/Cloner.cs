@@ -63,7 +63,7 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Engine types: all their state; game types: public and [SerializeField] fields. References into the copied hierarchy follow map.</summary>
+        /// <summary>Engine types: all their state; game types: public fields. References into the copied hierarchy follow map.</summary>
         internal static void CopyFields(object source, object target, Dictionary<Object, Object> map)
         {
             foreach (var f in Fields(source.GetType()))
@@ -85,7 +85,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(flags))
                 {
                     if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Delegate).IsAssignableFrom(f.FieldType)
-                        && (t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                        && (t.Assembly == typeof(Object).Assembly || f.IsPublic))
                     {
                         found.Add(f);
                     }

@@ -49,8 +49,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object exists) => exists != null;
-
         public override bool Equals(object other) => other is Object o && this == o;
 
         public override int GetHashCode() => _id;

@@ -1,24 +1,18 @@
-// Stand-in for the Unity engine: UnityEngine.ParticleSystem (playing state only), headless.
+// Stand-in for the Unity engine: UnityEngine.ParticleSystem (nothing to draw), headless.
 namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play(bool withChildren = true) => Set(true, withChildren);
-
-        public void Stop(bool withChildren = true) => Set(false, withChildren);
-
-        public void Emit(int count)
+        public void Play(bool withChildren = true)
         {
         }
 
-        private void Set(bool playing, bool withChildren)
+        public void Stop(bool withChildren = true)
         {
-            foreach (var system in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
-            {
-                system.isPlaying = playing;
-            }
+        }
+
+        public void Emit(int count)
+        {
         }
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
                 {
                     maxDistance = distance;
                     found = true;
-                    hitInfo = new RaycastHit { collider = collider, distance = distance, point = origin + ray * distance };
+                    hitInfo = new RaycastHit { collider = collider, point = origin + ray * distance };
                 }
             }
             return found;

@@ -5,8 +5,5 @@ namespace UnityEngine
     {
         public Collider collider;
         public Vector3 point;
-        public float distance;
-
-        public Transform transform => collider == null ? null : collider.transform;
     }
 }

@@ -17,7 +17,7 @@ namespace DG.Tweening
                 {
                     points.Insert(0, target.position);
                 }
-            }, t => target.position = PathPoint(points, pathType, t)));
+            }, t => target.position = PathPoint(points, t)));
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
@@ -30,7 +30,7 @@ namespace DG.Tweening
             }));
         }
 
-        private static Vector3 PathPoint(List<Vector3> p, PathType type, float t)
+        private static Vector3 PathPoint(List<Vector3> p, float t)
         {
             int segments = p.Count - 1;
             if (segments < 1)
@@ -40,10 +40,6 @@ namespace DG.Tweening
             int i = Math.Min((int)(t * segments), segments - 1);
             float u = t * segments - i;
             Vector3 b = p[i], c = p[i + 1];
-            if (type == PathType.Linear)
-            {
-                return b + (c - b) * u;
-            }
             Vector3 a = i > 0 ? p[i - 1] : b + (b - c);
             Vector3 d = i + 2 < p.Count ? p[i + 2] : c + (c - b);
             return (b * 2f + (c - a) * u + (a * 2f - b * 5f + c * 4f - d) * (u * u) + (b * 3f - a - c * 3f + d) * (u * u * u)) * 0.5f;

@@ -14,7 +14,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("[ads] " + ad + " load: " + Answer.ToString().ToLowerInvariant());
             if (Answer == AdAnswer.Error && failed != null)
             {
-                failed(sender, new AdFailedToLoadEventArgs { Message = "No ad network" });
+                failed(sender, new AdFailedToLoadEventArgs());
             }
             else if (Answer == AdAnswer.Fill && loaded != null)
             {

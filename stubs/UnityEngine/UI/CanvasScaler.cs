@@ -5,9 +5,7 @@ namespace UnityEngine.UI
     {
         public enum ScreenMatchMode
         {
-            MatchWidthOrHeight,
-            Expand,
-            Shrink
+            MatchWidthOrHeight
         }
 
         public ScreenMatchMode screenMatchMode;
