@@ -79,7 +79,15 @@ namespace Game.Tests
         /// </summary>
         public static GameSceneController Game()
         {
-            Start();
+            return Game(out _);
+        }
+
+        /// <summary>
+        /// As Game(), with what the game logs from the start.
+        /// </summary>
+        public static GameSceneController Game(out StringWriter log)
+        {
+            log = Start();
             Load("birthplace");
             Player.Wait(3 * Player.FrameTime);
             return GameSceneController.Instnace;

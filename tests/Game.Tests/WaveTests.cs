@@ -43,10 +43,7 @@ namespace Game.Tests
         [Fact]
         public void AfterTheLastEntrySpawnsNothingFailsAndTheGunStillKills()
         {
-            var log = GameRun.Start();
-            GameRun.Load("birthplace");
-            Player.Wait(3 * Player.FrameTime);
-            var game = GameSceneController.Instnace;
+            var game = GameRun.Game(out var log);
             var entries = GameRun.Private<List<WaveConfigModel>>(game, "_waveList").Count;
             while (GameRun.Private<int>(game, "_zombieIndex") < entries)
             {
