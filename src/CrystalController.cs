@@ -35,7 +35,8 @@ public class CrystalController : AttackableTargetController {
         for (int i = 0; i < Kedu.Length; i++)
         {
             // Each segment gets a material of its own so that tinting one segment does not
-            // recolour the others.
+            // recolour the others; the one from the last reset is destroyed.
+            Destroy(Kedu[i].material);
             Kedu[i].material = new Material(Shader.Find ("Particles/Additive"));
             Kedu[i].material.mainTexture = KeduTexture;
             Kedu[i].material.SetColor("_TintColor",HealthyColor);

@@ -80,8 +80,8 @@ public class MainController : MonoBehaviour
             if (_loadedScene.ContainsKey(CurrentScene))
             {
                 // A popup leaves the current scene active beneath it; scenes marked Forever are
-                // never hidden.
-                if (!_loadedScene[CurrentScene].Forever && !popup)
+                // never hidden, nor is the scene being navigated to.
+                if (!_loadedScene[CurrentScene].Forever && !popup && CurrentScene != sceneName)
                 {
                     _loadedScene[CurrentScene].gameObject.SetActive(false);
                 }

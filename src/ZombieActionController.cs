@@ -37,7 +37,7 @@ public class ZombieActionController : AttackableTargetController
     /// <summary>
     /// "~" matches no name prefix at the start, so the first zombie can play the walk sound.
     /// </summary>
-    private string _lastWalkSoundZomie = "~";
+    private static string _lastWalkSoundZomie = "~";
 
     private CrystalController _crystal;
 

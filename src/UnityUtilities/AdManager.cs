@@ -154,7 +154,8 @@ namespace UnityUtilities
             switch (provider)
             {
                 case AdProviderName.Admob:
-                    // The interstitial is created once and reused for every later request.
+                    // An interstitial is single-use: a new one is created once the last one was
+                    // closed.
                     if (_currentFullscreen == null)
                     {
                         _currentFullscreen = new InterstitialAd(_adSettings[provider].FullscreenUnitId);
@@ -328,9 +329,11 @@ namespace UnityUtilities
 
         void Fullscreen_AdClosed(object sender, EventArgs e)
         {
-            // The closed ad is spent. A new RequestFullscreen is needed before ShowFullscreen
-            // works again.
+            // The closed ad is spent and destroyed. A new RequestFullscreen is needed before
+            // ShowFullscreen works again.
             _fullScreenLoaded = false;
+            UnSubscribeEvents(_currentFullscreen);
+            _currentFullscreen = null;
             Debugger.Debug("AdManager fullscreen closed.");
             OnClosed(AdProviderName.Admob, AdType.Fullscreen);
         }

@@ -69,6 +69,7 @@ namespace Game.Tests
             ads.ShowFullscreen();
             Assert.Equal(2, Count(log, "AdManager fullscreen opened."));
             Assert.Equal(2, closed);
+            Assert.Equal(2, Count(log, "[ads] interstitial create"));
             Assert.False(ads.IsReady(AdProviderName.Admob, AdType.Fullscreen));
         }
 

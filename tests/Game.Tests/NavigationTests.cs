@@ -71,6 +71,9 @@ namespace Game.Tests
             Host.PressKey(KeyCode.Escape);
             Player.Wait(Player.FrameTime);
             Assert.Equal(1, _a.BackKeys);
+
+            Go("ProbeA");
+            Assert.True(_a.gameObject.activeSelf);
         }
 
         [Fact]

@@ -55,6 +55,10 @@ namespace Game.Tests
             storage.Set("s", new MemoryStream(Encoding.UTF8.GetBytes("level 3")));
             var stream = storage.Get<Stream>("s");
             Assert.Equal("level 3", new StreamReader(stream).ReadToEnd());
+
+            var image = new byte[] { 0x89, 0x50, 0x4E, 0x47, 0xFF, 0x00, 0xC3 };
+            storage.Set("png", new MemoryStream(image));
+            Assert.Equal(image, ((MemoryStream)storage.Get<Stream>("png")).ToArray());
         }
 
         [Fact]

@@ -150,7 +150,7 @@ namespace UnityFramework.Utilites
             }
             var type = value.GetType();
             // Stream and its direct subclasses, such as MemoryStream, are stored as raw bytes read
-            // from the start of the stream. They are UTF-8 decoded and not encrypted. Everything
+            // from the start of the stream. They are Base64 encoded and not encrypted. Everything
             // else goes through encrypted JSON. The stream must be seekable.
             if (type == typeof(Stream) || type.BaseType == typeof(Stream))
             {
@@ -165,7 +165,7 @@ namespace UnityFramework.Utilites
                         mem.Write(buffer, 0, read);
                     }
                     var bytes = mem.ToArray();
-                    PlayerPrefs.SetString(path, Encoding.UTF8.GetString(bytes, 0, bytes.Length));
+                    PlayerPrefs.SetString(path, Convert.ToBase64String(bytes));
                 }
             }
             else
@@ -191,7 +191,7 @@ namespace UnityFramework.Utilites
                 // read object from the data
                 if (type == typeof(Stream) || type.BaseType == typeof(Stream))
                 {
-                    MemoryStream mem = new MemoryStream(Encoding.UTF8.GetBytes(rawValue));
+                    MemoryStream mem = new MemoryStream(Convert.FromBase64String(rawValue));
                     mem.Seek(0, SeekOrigin.Begin);
                     object readvalue = mem;
                     return (T)readvalue;

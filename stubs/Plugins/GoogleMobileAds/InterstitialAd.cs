@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api.InterstitialAd): the player closes it at once.
+// Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api.InterstitialAd): the player closes it at once; single use, so it loads no more once shown.
 using System;
 using UnityEngine;
 
@@ -11,6 +11,8 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
+        private bool _shown;
+
         public InterstitialAd(string adUnitId)
         {
             Debug.Log("[ads] interstitial create " + adUnitId);
@@ -18,12 +20,18 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
+            if (_shown)
+            {
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
+                return;
+            }
             AdNetwork.Load("interstitial", this, OnAdLoaded, OnAdFailedToLoad);
         }
 
         public void Show()
         {
             Debug.Log("[ads] interstitial show");
+            _shown = true;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
