@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using UnityEngine;
 using UnityFramework.Utilites.Json;
 using UnityUtilities.Diagnostics;
